@@ -224,7 +224,7 @@ namespace Gdow2
             return s;
         }
 
-        private static void DoEvents()
+        internal static void DoEvents()
         {
             DispatcherFrame frame = new DispatcherFrame(true);
             Dispatcher.CurrentDispatcher.BeginInvoke(DispatcherPriority.Background,

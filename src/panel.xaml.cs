@@ -2,7 +2,6 @@ using System;
 using System.Threading;
 using System.Windows;
 using System.Windows.Media;
-using System.Windows.Threading;
 
 namespace Gdow2
 {
@@ -42,7 +41,7 @@ namespace Gdow2
 			var until = DateTime.Now.AddSeconds(seconds);
 			while (DateTime.Now < until)
 			{
-				Dispatcher.Invoke(DispatcherPriority.Background, new Action(delegate { }));
+				MainWindow.DoEvents();
 				Thread.Sleep(10);
 			}
 		}
@@ -61,17 +60,19 @@ namespace Gdow2
 			this.Left = SystemParameters.WorkArea.BottomRight.X - this.Width;
 			this.Top = SystemParameters.WorkArea.BottomRight.Y - this.Height;
 
-			var win = (Gdow2.MainWindow)Application.Current.MainWindow;
-			win.store("BGR", slider1.Value.ToString());
-			win.store("BGG", slider2.Value.ToString());
-			win.store("BGB", slider3.Value.ToString());
-			win.store("Opacity", this.Opacity.ToString());
-			win.store("FGR", slider5.Value.ToString());
-			win.store("FGG", slider6.Value.ToString());
-			win.store("FGB", slider7.Value.ToString());
-			win.store("Font", this.textBlock1.FontFamily.Source);
-			win.store("FontSize", slider8.Value.ToString());
-			win.store("Zoom", slider9.Value.ToString());
+			// One file write for the whole look: MainWindow.store would persist each value.
+			var config = ((Gdow2.MainWindow)Application.Current.MainWindow).config;
+			config.Write("BGR", slider1.Value.ToString());
+			config.Write("BGG", slider2.Value.ToString());
+			config.Write("BGB", slider3.Value.ToString());
+			config.Write("Opacity", this.Opacity.ToString());
+			config.Write("FGR", slider5.Value.ToString());
+			config.Write("FGG", slider6.Value.ToString());
+			config.Write("FGB", slider7.Value.ToString());
+			config.Write("Font", this.textBlock1.FontFamily.Source);
+			config.Write("FontSize", slider8.Value.ToString());
+			config.Write("Zoom", slider9.Value.ToString());
+			config.Persist();
 		}
 	}
 }
