@@ -49,7 +49,7 @@ namespace Gdow2
 				Title = "Gmail",
 				Arguments = "Gmail",
 				Description = "Open Gmail",
-				ApplicationPath = Assembly.GetEntryAssembly().CodeBase
+				ApplicationPath = Assembly.GetEntryAssembly().Location
 			};
 			jumpList.JumpItems.Add(gmail);
 
@@ -58,7 +58,7 @@ namespace Gdow2
 				Title = "New Mail",
 				Arguments = "New",
 				Description = "Start a New Mail",
-				ApplicationPath = Assembly.GetEntryAssembly().CodeBase
+				ApplicationPath = Assembly.GetEntryAssembly().Location
 			};
 			jumpList.JumpItems.Add(newMail);
 
@@ -67,7 +67,7 @@ namespace Gdow2
 				Title = "Exit",
 				Arguments = "Exit",
 				Description = "Exit",
-				ApplicationPath = Assembly.GetEntryAssembly().CodeBase
+				ApplicationPath = Assembly.GetEntryAssembly().Location
 			};
 			jumpList.JumpItems.Add(exit);
 

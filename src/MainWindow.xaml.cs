@@ -123,9 +123,9 @@ namespace Gdow2
             webRequest.Credentials = creds;
             try
             {
-                WebResponse response = webRequest.GetResponse();
-                StreamReader responseStream = new StreamReader(response.GetResponseStream());
-                return responseStream.ReadToEnd();
+                using (WebResponse response = webRequest.GetResponse())
+                using (StreamReader responseStream = new StreamReader(response.GetResponseStream()))
+                    return responseStream.ReadToEnd();
             }
             catch
             {
@@ -258,7 +258,7 @@ namespace Gdow2
         
                              //go to the mainpage to get cookie
              string target = "https://www.google.com/accounts/ServiceLoginAuth?&continue=http://mail.google.com/mail/";
-             string fields = "Email=" + user + "&Passwd=" + pass + "&PersistentCookie=yes";
+             string fields = "Email=" + WebUtility.UrlEncode(user) + "&Passwd=" + WebUtility.UrlEncode(pass) + "&PersistentCookie=yes";
              string reply = requeter(target, "POST",fields,this.TheCookies,false); 
 
              
@@ -525,7 +525,7 @@ namespace Gdow2
 			{
                 for (var i = 0; i < Panel.Height; i++)
                 {
-                    Thread.Sleep(2);
+                    DoEvents(); Thread.Sleep(2);
 
                     Panel.Top = System.Windows.SystemParameters.WorkArea.BottomRight.Y - Panel.Height + i;
 
@@ -571,7 +571,7 @@ namespace Gdow2
             Panel.Show();
             for (var i = 0; i < Panel.Height; i++)
             {
-                Thread.Sleep(2);
+                DoEvents(); Thread.Sleep(2);
 
                 Panel.Top =  System.Windows.SystemParameters.WorkArea.BottomRight.Y - i;
   
@@ -588,7 +588,7 @@ namespace Gdow2
 		
 		private void button3_Click(object sender, RoutedEventArgs e)
 		{
-            this.store("pass", Encrypt(this.passwordBox1.Password));
+            this.store("pass", this.passwordBox1.Password == "" ? "" : Encrypt(this.passwordBox1.Password));
 		}
 
 		private void button4_Click(object sender, RoutedEventArgs e)

@@ -29,7 +29,7 @@ namespace Gdow2
 		{
 			for (var i = 0; i < this.Height; i++)
 			{
-				Thread.Sleep(2);
+				MainWindow.DoEvents(); Thread.Sleep(2);
 				this.Top = SystemParameters.WorkArea.BottomRight.Y - this.Height + i;
 			}
 			Close();
