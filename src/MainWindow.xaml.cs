@@ -43,7 +43,7 @@ namespace Gdow2
             }
         }
 
-        private void deleteShortcuFromStartup(string linkName)
+        private void deleteShortcutFromStartup(string linkName)
         {
             var appDataDir
                 = Environment.GetFolderPath(Environment.SpecialFolder.Startup);
@@ -712,7 +712,7 @@ namespace Gdow2
         private void checkBox2_PreviewMouseUp(object sender, System.Windows.Input.MouseButtonEventArgs e)
         {
 		    if (checkBox2.IsChecked.GetValueOrDefault() && checkBox2.IsChecked.HasValue)
-                deleteShortcuFromStartup("Gdow2");
+                deleteShortcutFromStartup("Gdow2");
             else
                 appShortcutToStartup("Gdow2");
         }
