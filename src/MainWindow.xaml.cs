@@ -70,14 +70,14 @@ namespace Gdow2
 
         private string[,] compare(string[,] array1, string[,] array2)
         {
-            ArrayList crap = new ArrayList();
+            ArrayList knownIds = new ArrayList();
             for (var j = 0; j < array2.GetLength(0); j++)
-                crap.Add(array2[j, 5]);
+                knownIds.Add(array2[j, 5]);
             ArrayList indexes = new ArrayList();
 
             for (var i = 0; i < array1.GetLength(0); i++)
             {
-                if (crap.IndexOf(array1[i, 5]) == -1)
+                if (knownIds.IndexOf(array1[i, 5]) == -1)
                     indexes.Add(i);
             }
             string[,] newmatrix2 = new string[indexes.Count, array1.GetLength(1)];
