@@ -52,8 +52,7 @@ namespace Gdow2
 
         private string[,] remove1stline(string[,] array1)
         {
-            var array1x = array1.GetLength(0) - 1;
-            string[,] newmatrix = new string[array1x, array1.GetLength(1)];
+            string[,] newmatrix = new string[array1.GetLength(0) - 1, array1.GetLength(1)];
             for (var i = 0; i < array1.GetLength(0); i++)
             {
                 var j = 0;
@@ -242,7 +241,7 @@ namespace Gdow2
             try
             {
                 Panel.textBlock2.Text = message;
-                var i = 0; for (i = 0; i <= 10; i++)
+                for (var i = 0; i <= 10; i++)
                 { DoEvents(); Thread.Sleep(10); }
             }
             catch { }
@@ -292,7 +291,7 @@ namespace Gdow2
                 
             }
             reply = reply.Remove(0,reply.IndexOf("GLOBALS=[")); //fin de la page de démarrage
-            ik = reply.Split('"').GetValue(13).ToString();
+            ik = reply.Split('"')[13];
         }
         public ConfigurationManager config;
 
