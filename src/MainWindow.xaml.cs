@@ -509,7 +509,7 @@ namespace Gdow2
 			{
 				return;
 			}
-			if (this.checkBox1.IsChecked.GetValueOrDefault() && this.checkBox1.IsChecked.HasValue)
+			if (this.checkBox1.IsChecked == true)
 			{
 				SoundPlayer myplayer = new SoundPlayer();
 				try
@@ -649,7 +649,7 @@ namespace Gdow2
 
         private void checkBox1_PreviewMouseUp(object sender, System.Windows.Input.MouseButtonEventArgs e)
         {
-            if (checkBox1.IsChecked.GetValueOrDefault() && checkBox1.IsChecked.HasValue)
+            if (checkBox1.IsChecked == true)
                 this.store("sound_ok", "false");
             else
                 this.store("sound_ok", "true");
@@ -710,7 +710,7 @@ namespace Gdow2
 
         private void checkBox2_PreviewMouseUp(object sender, System.Windows.Input.MouseButtonEventArgs e)
         {
-		    if (checkBox2.IsChecked.GetValueOrDefault() && checkBox2.IsChecked.HasValue)
+		    if (checkBox2.IsChecked == true)
                 deleteShortcutFromStartup("Gdow2");
             else
                 appShortcutToStartup("Gdow2");
@@ -718,7 +718,7 @@ namespace Gdow2
 
         private void checkBox3_PreviewMouseUp(object sender, System.Windows.Input.MouseButtonEventArgs e)
         {
-            if (checkBox3.IsChecked.GetValueOrDefault() && checkBox3.IsChecked.HasValue)
+            if (checkBox3.IsChecked == true)
                 this.store("Auto", "false");
             else
                 this.store("Auto", "true");
